@@ -254,7 +254,7 @@ public class MasterGameManager : MonoBehaviour {
 		}
 		else
 		{
-			RefreshMinigameList(true);
+			RefreshMinigameList(false);
 		}
 		// Both branches refill the list first, so ChooseNextMinigame has names to pick from.
 		LoadNextMinigame(ChooseNextMinigame());
@@ -312,7 +312,7 @@ public class MasterGameManager : MonoBehaviour {
 		// difficulty rises by one.
 		if((miniGamesArray.Count <= 0) && (miniGamesArray != null))
 		{
-			RefreshMinigameList(true);
+			RefreshMinigameList(false);
 			print("CNM > Minigames Array count was 0");
 			difficultyMultiplier = difficultyMultiplier + 1;
 			hasLeveledUp = true;
