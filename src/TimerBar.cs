@@ -57,6 +57,8 @@ public class TimerBar : MonoBehaviour {
 	/// </summary>
 	public void UpdateTimerBar(float totalTime)
 	{	
+		// A run still going from the last scene would make the bar fall twice as fast
+		CancelInvoke("DecrementTimerBar");
 		// Set the fill to the max
 		ResetTimerBar();
 		
