@@ -32,11 +32,10 @@ public static class Player
 	}
 
 	/// <summary>
-	/// Clears the world, opens the Home scene and runs its first frame.
+	/// Opens the Home scene and runs its first frame.
 	/// </summary>
 	public static string Open()
 	{
-		StandIn.Clear();
 		if (!StandIn.HasScene("Home"))
 			Scenes.Register();
 		StandIn.OpenScene("Home");

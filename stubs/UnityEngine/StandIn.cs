@@ -115,7 +115,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Removes every object, kept or not, with no messages, and resets prefs, clock and input.
+		/// Removes every object, kept or not, with no messages, and resets prefs, clock and input; Random
+		/// restarts from a fixed seed, so that each run after a clear repeats.
 		/// </summary>
 		public static void Clear()
 		{
@@ -133,6 +134,7 @@ namespace UnityEngine
 			Input.touchCount = 0;
 			Input.acceleration = Input.mousePosition = Vector3.zero;
 			quitRequested = false;
+			Random.random = new System.Random(0);
 		}
 
 		/// <summary>

@@ -57,7 +57,7 @@ namespace UnityEngine
 
 	public static class Random
 	{
-		private static System.Random random = new System.Random();
+		internal static System.Random random = new System.Random();
 		public static int Range(int min, int max) { return random.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 	}
