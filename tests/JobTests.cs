@@ -249,6 +249,7 @@ public class JobTests : HostTest
 		Assert.Equal("Home", Scene);
 		Assert.False(Hud.isVisible);
 		Assert.Single(Resources.FindObjectsOfTypeAll<MasterGameManager>());
+		Assert.Single(Resources.FindObjectsOfTypeAll<MenuManager>());
 		Assert.Single(Resources.FindObjectsOfTypeAll<HUDManager>());
 		Player.Do("click Menu_Canvas/Options_Button");
 		Assert.True(Master.m_menuManager.optionsTitle.enabled);
