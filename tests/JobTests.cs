@@ -31,12 +31,13 @@ public class HostTest
 	protected static T Get<T>(string path) where T : Component { return GameObject.Find(path).GetComponent<T>(); }
 
 	/// <summary>
-	/// Home, Play, then the named mini-game, loaded as the round would.
+	/// Home, Play, then the named mini-game at the given difficulty, loaded as the round would.
 	/// </summary>
-	protected static void PlayGame(string game)
+	protected static void PlayGame(string game, int difficulty = 1)
 	{
 		Player.Open();
 		Player.Do("click Menu_Canvas/Play_Button");
+		Master.difficultyMultiplier = difficulty;
 		SceneManager.LoadScene(game);
 		StandIn.Frame(1f / 60f);
 	}

@@ -21,11 +21,7 @@ public class RuleTests : HostTest
 	[Fact]
 	public void RaceEnemySpeedsUpWithDifficultyToItsCapAndWinsAtTheLine()
 	{
-		Player.Open();
-		Player.Do("click Menu_Canvas/Play_Button");
-		Master.difficultyMultiplier = 3;
-		SceneManager.LoadScene("Race");
-		Player.Do("wait 0.1");
+		PlayGame("Race", 3);
 		Assert.Equal(0.011f, Get<RaceEnemyMovement>("EnemyRobot").movementSpeed, 5);
 		Master.difficultyMultiplier = 20;
 		SceneManager.LoadScene("Race");
@@ -64,10 +60,7 @@ public class RuleTests : HostTest
 	[Fact]
 	public void TrafficFollowsDifficultyAndKeepsThePlayerOnTheRoad()
 	{
-		Player.Open();
-		Player.Do("click Menu_Canvas/Play_Button");
-		Master.difficultyMultiplier = 2;
-		SceneManager.LoadScene("Traffic");
+		PlayGame("Traffic", 2);
 		Run("tilt 0.2", "wait 2.2");
 		Assert.Single(Resources.FindObjectsOfTypeAll<EnemyCar_Traffic>());
 		Assert.Equal(-5f, Get<Rigidbody2D>("Car(Clone)").velocity.y);
