@@ -11,14 +11,14 @@ public class BallController_Pong : MonoBehaviour {
 	/// </summary>
 	void Start () {
 
-		// Set initial velocity of the ball
-		GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-0.3f, 0.3f) , 1) * speed;
-
 		// Get MasterGameManager
 		m_MasterGameManager = FindObjectOfType(typeof(MasterGameManager)) as MasterGameManager;
 		
 		// Ball speed rises by one unit per difficulty level, e.g. 7 at difficulty 2.
 		speed = 5f + (m_MasterGameManager.difficultyMultiplier);
+
+		// Set initial velocity of the ball
+		GetComponent<Rigidbody2D>().velocity = new Vector2(Random.Range(-0.3f, 0.3f) , 1) * speed;
 	}
 
 	/// <summary>

@@ -305,6 +305,7 @@ public class JobTests : HostTest
 		Player.Do("touch 1080");
 		Assert.Equal(2.8125f, paddle.position.x, 4);
 		Rigidbody2D ball = Get<Rigidbody2D>("Ball");
+		Assert.Equal(6f, ball.velocity.y);
 		ball.transform.position = new Vector3(paddle.position.x + 0.5f, -3.5f, 0f);
 		Player.Do("hit Ball PlayerPaddle");
 		Assert.Equal(6f, System.MathF.Sqrt(ball.velocity.x * ball.velocity.x + ball.velocity.y * ball.velocity.y), 4);
