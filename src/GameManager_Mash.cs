@@ -62,6 +62,8 @@ public class GameManager_Mash : MonoBehaviour {
 		// If the timer is up
 		if (started && (timeElapsed > m_MasterGameManager.miniGameDuration))
 		{
+			// Cleared first so the result is reported only once while the scene loads.
+			started = false;
 			// If score is high enough, user wins
 	  		if (count >= winAmount)
 	    	    m_MasterGameManager.WinMiniGame();

@@ -37,6 +37,8 @@ public class GameManager_Pong : MonoBehaviour {
 		// End mini game, declare win if we are the timer has run out
 		if(started && (timeElapsed > m_MasterGameManager.miniGameDuration))
 		{
+			// Cleared first so the win is reported only once while the scene loads.
+			started = false;
 			// Pong counts as a win if the time runs out; losing only comes from the ball reaching
 			// the bottom wall.
 			m_MasterGameManager.WinMiniGame();

@@ -57,6 +57,8 @@ public class GameManager_Traffic : MonoBehaviour
 			//Once the minigame timer is finished, WinMinigame
 			if (timeElapsed > m_MasterGameManager.miniGameDuration)
 			{
+				// Cleared first so the win is reported only once while the scene loads.
+				started = false;
 				m_MasterGameManager.WinMiniGame();
 			}
 		}
