@@ -273,7 +273,11 @@ public class MasterGameManager : MonoBehaviour {
 			{
 				// Update MasterGameManager
 				lastPlayedMiniGame = nextGame;
-				playedGamesArray.Add(nextGame);
+				// LevelUp is a screen between rounds, so a refill must not take it into the pool.
+				if(nextGame != "LevelUp")
+				{
+					playedGamesArray.Add(nextGame);
+				}
 				miniGamesArray.Remove(nextGame);
 			}
 			else

@@ -196,6 +196,9 @@ public class JobTests : HostTest
 		Assert.Equal(2, Master.difficultyMultiplier);
 		Assert.Contains(Master.nextMiniGame, Games);
 		Assert.Equal(Games.Length, Master.miniGamesArray.Count);
+		Player.Do("send GameManager RestartGame");
+		Assert.Contains(Scene, Games);
+		Assert.Equal(Games.Where(game => game != Scene).OrderBy(game => game), Master.miniGamesArray.Cast<string>().OrderBy(game => game));
 	}
 
 	[Fact]
