@@ -140,8 +140,8 @@ public class MenuManager : MonoBehaviour {
 			{
 				audioToggle = toggle;
 				// Setting isOn here happens before the listener is added, so it does not call
-				// MuteAudio.
-				audioToggle.isOn = false;
+				// MuteAudio; a reloaded Home's toggle shows whether the sound is muted.
+				audioToggle.isOn = !isPlayingAudio;
 				audioToggle.onValueChanged.AddListener(MuteAudio);
 			}
 		}
