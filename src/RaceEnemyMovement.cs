@@ -42,8 +42,8 @@ public class RaceEnemyMovement : MonoBehaviour {
 		// If the enemy reaches the finish line, decrement user's lives
 		if(enemyRobot.position.x > finishLine.position.x)
 		{
-			// Called every frame once past the line, because nothing stops further calls before
-			// the scene changes.
+			// Disabled first so the loss, and its life, is taken only once while the scene loads.
+			enabled = false;
 			m_MasterGameManager.LoseMiniGame();
 		}
 	}
