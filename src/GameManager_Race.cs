@@ -63,7 +63,7 @@ public class GameManager_Race : MonoBehaviour {
 		// Each press swaps which button is active, then advances the robot and scrolls the
 		// background.
 		ToggleButtons();
-		playerRobot.Translate((fltSpeed * 1f), 0f, 0f);
+		playerRobot.Translate(fltSpeed, 0f, 0f);
 		UpdateBackground();
 
 

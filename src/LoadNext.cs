@@ -27,14 +27,14 @@ public class LoadNext : MonoBehaviour {
         //calculate boost here
         if(SceneManager.GetActiveScene().name == "WinScene"){
             // Win adds 9 plus the multiplier; a multiplier of 3 gives +12.
-            int boost = 9*1+m_MasterGameManager.difficultyMultiplier*1;
+            int boost = 9 + m_MasterGameManager.difficultyMultiplier;
             m_MasterGameManager.ScoreBoost(boost);
             scoreBoostText.text = "+" + boost.ToString();
             m_MasterGameManager.ChangeScoreColour(Color.green);
         }else if(SceneManager.GetActiveScene().name == "LoseScene"){
             // Loss mirrors the win amount as a negative; a multiplier of 3 gives -12, which
             // already carries its minus sign for the text.
-            int boost = -9*1+-m_MasterGameManager.difficultyMultiplier*1;
+            int boost = -9 - m_MasterGameManager.difficultyMultiplier;
             m_MasterGameManager.ScoreBoost(boost);
             scoreBoostText.text = boost.ToString();
             m_MasterGameManager.ChangeScoreColour(Color.red);
