@@ -97,7 +97,7 @@ public class GameManager_Mash : MonoBehaviour {
 	/// band, so the sprite keeps its last state there.
 	/// </summary>
 	private void ChangeSprite(float count){
-		float percentCount = ((float)count/(float)winAmount) * 100; 
+		float percentCount = (count / winAmount) * 100; 
 		if (percentCount > 10 && percentCount < 30) {
 			crackPrefab.GetComponent<SpriteRenderer>().enabled = true;
 		} else if (percentCount > 31 && percentCount < 50) {

@@ -177,8 +177,7 @@ public class MasterGameManager : MonoBehaviour {
 	public int GetScore()
 	{
 
-		int timeScore = (int)gameTimer;
-		return (timeScore);
+		return (int)gameTimer;
 		
 	}
 	
@@ -233,7 +232,7 @@ public class MasterGameManager : MonoBehaviour {
 	{
 		
 		// Bonus points are added as seconds, since the score is the truncated timer value.
-		gameTimer += (float)scoreBoostValue;
+		gameTimer += scoreBoostValue;
 		
 	}
 
@@ -562,14 +561,13 @@ public class MasterGameManager : MonoBehaviour {
 	{
 		
 		string highscore = "highscore";
-		int newScore = newHighscore;
 		
 		if(PlayerPrefs.HasKey(highscore))
 		{
 			// Ties also count as a new high score and return true.
-			if(PlayerPrefs.GetInt(highscore) <= newScore)
+			if(PlayerPrefs.GetInt(highscore) <= newHighscore)
 			{
-				PlayerPrefs.SetInt(highscore, newScore);
+				PlayerPrefs.SetInt(highscore, newHighscore);
 				PlayerPrefs.Save();
 				return true;
 			}
@@ -580,7 +578,7 @@ public class MasterGameManager : MonoBehaviour {
 		}
 		else
 		{
-			PlayerPrefs.SetInt(highscore, newScore);
+			PlayerPrefs.SetInt(highscore, newHighscore);
 			PlayerPrefs.Save();
 			return true;
 		}
