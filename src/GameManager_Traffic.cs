@@ -37,11 +37,10 @@ public class GameManager_Traffic : MonoBehaviour
 		//Initialization of car prefab list from Resources
 		if (sprites == null || sprites.Count == 0)
 		{
-			Object[] sheet = Resources.LoadAll<GameObject>("Traffic");
-			foreach (GameObject k in sheet)
+			Object[] cars = Resources.LoadAll<GameObject>("Traffic");
+			foreach (GameObject car in cars)
 			{
-				GameObject spriteDefine = (GameObject)k;
-				sprites.Add(spriteDefine);
+				sprites.Add(car);
 			}
 		}
 		// The repeat interval is read once here, so it must be final before this call; later
