@@ -30,9 +30,6 @@ public class PlayerController_Traffic : MonoBehaviour
 		// The tilt is halved before use, so a full 1 g sideways tilt moves 0.5 units per second
 		// before speed is applied.
 		direction.x = UnityEngine.Input.acceleration.x * 0.5f;
-		Vector3 newPosition = gameObject.transform.position;
-		// This newPosition is never applied; movement comes only from the Translate below.
-		newPosition.x += direction.x;
 
 		//Prevents normalized vectors from exceeding 1
 		if (direction.sqrMagnitude > 1)
