@@ -71,8 +71,8 @@ public class GameManager_Traffic : MonoBehaviour
 		// Random.Range with int arguments excludes the upper bound, so every index is valid, but
 		// an empty array or list throws here.
 		GameObject spawn = spawns[UnityEngine.Random.Range(0, spawns.Length)];
-		GameObject defineSprite = sprites[UnityEngine.Random.Range(0, sprites.Count)];
+		GameObject carPrefab = sprites[UnityEngine.Random.Range(0, sprites.Count)];
 		// The 180 degree X rotation flips each car to face the player.
-		Instantiate(defineSprite, spawn.transform.position, Quaternion.Euler(180, 0, 0));
+		Instantiate(carPrefab, spawn.transform.position, Quaternion.Euler(180, 0, 0));
 	}
 }
