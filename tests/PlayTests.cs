@@ -43,7 +43,7 @@ public class HostTest
 	}
 }
 
-public class JobTests : HostTest
+public class PlayTests : HostTest
 {
 	[Fact]
 	public void LaunchOpensHome()
